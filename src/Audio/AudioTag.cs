@@ -1,0 +1,11 @@
+namespace Audio
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// Names a sound of the AudioContainer.
+    /// </summary>
+    public class AudioTag : ScriptableObject
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Bundles
+{
+    /// <summary>
+    /// What a bundle holds.
+    /// </summary>
+    public enum AssetBundleType
+    {
+        Audios,
+        Musics
+    }
+}
