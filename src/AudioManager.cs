@@ -72,7 +72,7 @@ namespace Audio
 
         private static double systemTime;
 
-        private static AudioObject[] activeObjects;
+        private static AudioObject[] activeObjects = new AudioObject[0];
 
         /// <summary>
         /// If the audio disabled is true, it will not play anything.
@@ -681,7 +681,7 @@ namespace Audio
         {
             isPlaylistPlaying = false;
 
-            if (Manager<AudioManager>.Instance.DoesAudioItemExist(music))
+            if (!Manager<AudioManager>.Instance.DoesAudioItemExist(music))
             {
                 return null;
             }
@@ -703,14 +703,10 @@ namespace Audio
 
             // Only change the variable for default parameters if value exist(not null)
             _delay = delay.HasValue ? delay.Value : 0;
-            // These read the raw fields, so musicCrossFadeTime is ignored here even when
-            // separatedCrossFade is off.
-            _fadeIn = fadeIn.HasValue ? fadeIn.Value : Manager<AudioManager>.Instance.musicCrossFadeTime_In;
-            _fadeOut = fadeOut.HasValue ? fadeOut.Value : Manager<AudioManager>.Instance.musicCrossFadeTime_Out;
+            _fadeIn = fadeIn.HasValue ? fadeIn.Value : Manager<AudioManager>.Instance.MusicCrossFadeTime_In;
+            _fadeOut = fadeOut.HasValue ? fadeOut.Value : Manager<AudioManager>.Instance.MusicCrossFadeTime_Out;
             _startTime = startTime.HasValue ? startTime.Value : 0;
-            // The global volume is used as the play volume by default, and the object then applies
-            // global volume again through ApplyVolume.
-            _volume = volume.HasValue ? volume.Value : Manager<AudioManager>.Instance.Volume;
+            _volume = volume.HasValue ? volume.Value : 1;
             _worldPosition = worldPosition.HasValue ? (Vector3)worldPosition.Value : listener.transform.position + listener.transform.forward;
             _parentObj = parentObj ? parentObj : listener.transform;
 
@@ -1005,7 +1001,7 @@ namespace Audio
         /// <returns>Reference to the played AudioObject component.</returns>
         public static AudioObject Play(AudioItem audioItem, float volume, Vector3 worldPosition, Transform parentObj, float delay, float startTime, bool playWithoutAudioObject)
         {
-            if (audioItem == null)
+            if (audioItem == null || Manager<AudioManager>.Instance.audioDisabled)
             {
                 return null;
             }
@@ -1195,9 +1191,7 @@ namespace Audio
         /// <returns>If audio item is currently playing - true, else - false.</returns>
         public static bool IsPlaying(AudioItem audioItem)
         {
-            // activeObjects is refreshed in Update; before the first Update it is null and this
-            // method and the one below would throw. Only GetPlayingAudioObjects() without
-            // arguments checks for null.
+            // activeObjects is refreshed in Update; before the first Update it is empty.
             for (int i = 0; i < activeObjects.Length; i++)
             {
                 if ((bool)activeObjects[i] && activeObjects[i].IsPlaying && activeObjects[i].AudioItem == audioItem)
