@@ -1491,11 +1491,11 @@ namespace Audio
 
             playlistPlayed.Add(nextTrack);
 
-            isPlaylistPlaying = true;
-
             // PlayMusic sets isPlaylistPlaying to false, so the flag is set to true again only
             // after this call returns. Until then it stays false.
             AudioObject playlistMusic = PlayMusic(musicPlaylist[nextTrack], 1, delay, 0);
+
+            isPlaylistPlaying = true;
 
             if (playlistMusic != null)
             {
