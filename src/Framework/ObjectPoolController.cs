@@ -25,7 +25,6 @@ public static class ObjectPoolController
             if (pooled)
             {
                 pooled.transform.position = position;
-                pooled.GetComponent<PoolableObject>().usageCount++;
                 pooled.SetActive(true);
                 return pooled;
             }

@@ -12,7 +12,7 @@ public class PoolableObject : MonoBehaviour
     internal Stack<GameObject> pool;
 
     /// <summary>
-    /// Counts each time the instance is taken from or goes back to its pool.
+    /// Counts each time the instance goes back to its pool.
     /// </summary>
     internal int usageCount;
 }
