@@ -145,11 +145,12 @@ namespace Tests
             AudioListener cameraListener = AudioManager.GetCurrentAudioListener();
             Assert.Same(Camera.main.GetComponent<AudioListener>(), cameraListener);
             AudioListener managerListener = manager.gameObject.AddComponent<AudioListener>();
+            AudioManager.SetCurrentAudioListener(managerListener);
+            Assert.Same(managerListener, AudioManager.GetCurrentAudioListener());
+            AudioManager.SetCurrentAudioListener(cameraListener);
             Object.Destroy(cameraListener.gameObject);
             Step(0.1f);
             Assert.Same(managerListener, AudioManager.GetCurrentAudioListener());
-            AudioManager.SetCurrentAudioListener(cameraListener);
-            Assert.Same(cameraListener, manager.GetType().GetField("audioListener", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager));
         }
 
         [Fact]
