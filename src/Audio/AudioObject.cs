@@ -237,7 +237,7 @@ namespace Audio
             if (audio.time < lastAudioTime && AudioItem.loopMode == AudioLoopMode.LoopSequenceGapless)
             {
                 SubItem = AudioManager.ChooseSingleSubItem(AudioItem, AudioItem.pickMode, this);
-                audio.clip = subItem.localisedClip;
+                CreateGaplessAudioClipTransition(subItem);
             }
             lastAudioTime = audio.time;
             if (!audio.isPlaying || (stopClipAtTime > 0 && audio.time >= stopClipAtTime))
