@@ -1534,7 +1534,7 @@ namespace Audio
             }
             if (musicPlaylist.Length == 1)
             {
-                return loopPlaylist || playlistPlayed.Count == 0 ? 0 : -1;
+                return GetNextMusicTrackInOrder();
             }
             if (shufflePlaylist)
             {
