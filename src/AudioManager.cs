@@ -517,8 +517,8 @@ namespace Audio
                     if (CurrentMusic == null || CurrentMusic.AudioItem.name != AudioContainer.AllAudio[audioTag].Object.name)
                     {
                         // Stop the music from playing first when it is changed
-                        for (int i = 0; i < (Manager<AudioManager>.Instance.transform).childCount; ++i)
-                            GameObject.Destroy(Manager<AudioManager>.Instance.transform.GetChild(i).gameObject);
+                        for (int i = 0; i < Instance.transform.childCount; ++i)
+                            GameObject.Destroy(Instance.transform.GetChild(i).gameObject);
 
                         AudioItem audioItem = AudioContainer.AllAudio[audioTag].Object;
                         return PlayMusic(audioItem);
@@ -634,7 +634,7 @@ namespace Audio
         {
             isPlaylistPlaying = false;
 
-            if (!Manager<AudioManager>.Instance.IsMusicEnabled())
+            if (!Instance.IsMusicEnabled())
             {
                 return null;
             }
@@ -647,7 +647,7 @@ namespace Audio
             if (CurrentMusic != null)
             {
                 hadCurrentMusic = true;
-                CurrentMusic.Stop(Manager<AudioManager>.Instance.MusicCrossFadeTime_Out);
+                CurrentMusic.Stop(Instance.MusicCrossFadeTime_Out);
             }
             else
             {
@@ -656,9 +656,9 @@ namespace Audio
             
             CurrentMusic = Play(music, volume, worldPosition, parentObj, delay, startTime, false);
 
-            if ((bool)CurrentMusic && hadCurrentMusic && Manager<AudioManager>.Instance.MusicCrossFadeTime_In > 0)
+            if ((bool)CurrentMusic && hadCurrentMusic && Instance.MusicCrossFadeTime_In > 0)
             {
-                CurrentMusic.FadeIn(Manager<AudioManager>.Instance.MusicCrossFadeTime_In);
+                CurrentMusic.FadeIn(Instance.MusicCrossFadeTime_In);
             }
 
             return CurrentMusic;
@@ -681,12 +681,12 @@ namespace Audio
         {
             isPlaylistPlaying = false;
 
-            if (!Manager<AudioManager>.Instance.DoesAudioItemExist(music))
+            if (!Instance.DoesAudioItemExist(music))
             {
                 return null;
             }
 
-            if (!Manager<AudioManager>.Instance.IsMusicEnabled())
+            if (!Instance.IsMusicEnabled())
             {
                 return null;
             }
@@ -703,8 +703,8 @@ namespace Audio
 
             // Only change the variable for default parameters if value exist(not null)
             _delay = delay.HasValue ? delay.Value : 0;
-            _fadeIn = fadeIn.HasValue ? fadeIn.Value : Manager<AudioManager>.Instance.MusicCrossFadeTime_In;
-            _fadeOut = fadeOut.HasValue ? fadeOut.Value : Manager<AudioManager>.Instance.MusicCrossFadeTime_Out;
+            _fadeIn = fadeIn.HasValue ? fadeIn.Value : Instance.MusicCrossFadeTime_In;
+            _fadeOut = fadeOut.HasValue ? fadeOut.Value : Instance.MusicCrossFadeTime_Out;
             _startTime = startTime.HasValue ? startTime.Value : 0;
             _volume = volume.HasValue ? volume.Value : 1;
             _worldPosition = worldPosition.HasValue ? (Vector3)worldPosition.Value : listener.transform.position + listener.transform.forward;
@@ -773,7 +773,7 @@ namespace Audio
         {
             // Music stays paused while music is disabled, matching the MusicEnabled setter, which
             // pauses it.
-            if (!Manager<AudioManager>.Instance.musicEnabled)
+            if (!Instance.musicEnabled)
             {
                 return false;
             }
@@ -789,13 +789,13 @@ namespace Audio
         public static int EnqueueMusic(AudioItem music)
         {
             int size;
-            if (Manager<AudioManager>.Instance.musicPlaylist == null)
+            if (Instance.musicPlaylist == null)
             {
                 size = 1;
             }
             else
             {
-                size = Manager<AudioManager>.Instance.musicPlaylist.Length + 1;
+                size = Instance.musicPlaylist.Length + 1;
             }
 
             // The array is replaced by a new one, so arrays taken earlier from musicPlaylist are
@@ -803,24 +803,24 @@ namespace Audio
             // value minus one.
             AudioItem[] newPlaylist = new AudioItem[size];
 
-            if (Manager<AudioManager>.Instance.musicPlaylist != null)
+            if (Instance.musicPlaylist != null)
             {
-                Manager<AudioManager>.Instance.musicPlaylist.CopyTo(newPlaylist, 0);
+                Instance.musicPlaylist.CopyTo(newPlaylist, 0);
             }
 
             newPlaylist[size - 1] = music;
 
-            Manager<AudioManager>.Instance.musicPlaylist = newPlaylist;
+            Instance.musicPlaylist = newPlaylist;
 
             return size;
         }
 
         public static string[] GetMusicPlaylist()
         {
-            string[] list = new string[Manager<AudioManager>.Instance.musicPlaylist != null ? Manager<AudioManager>.Instance.musicPlaylist.Length : 0];
+            string[] list = new string[Instance.musicPlaylist != null ? Instance.musicPlaylist.Length : 0];
             for (int i = 0; i < list.Length; i++)
             {
-                AudioItem track = Manager<AudioManager>.Instance.musicPlaylist[i];
+                AudioItem track = Instance.musicPlaylist[i];
                 list[i] = track != null ? track.name : null;
             }
             return list;
@@ -835,20 +835,20 @@ namespace Audio
             {
                 Array.Copy(playlist, newPlaylist, newPlaylist.Length);
             }
-            Manager<AudioManager>.Instance.musicPlaylist = newPlaylist;
+            Instance.musicPlaylist = newPlaylist;
         }
 
         public static AudioObject PlayMusicPlaylist()
         {
-            Manager<AudioManager>.Instance.ResetLastPlayedList();
-            return Manager<AudioManager>.Instance.PlayNextMusicOnPlaylist(0);
+            Instance.ResetLastPlayedList();
+            return Instance.PlayNextMusicOnPlaylist(0);
         }
 
         public static AudioObject PlayNextMusicOnPlaylist()
         {
             if (IsPlaylistPlaying())
             {
-                return Manager<AudioManager>.Instance.PlayNextMusicOnPlaylist(0);
+                return Instance.PlayNextMusicOnPlaylist(0);
             }
 
             return null;
@@ -857,7 +857,7 @@ namespace Audio
         {
             if (IsPlaylistPlaying())
             {
-                return Manager<AudioManager>.Instance.PlayPreviousMusicOnPlaylist(0);
+                return Instance.PlayPreviousMusicOnPlaylist(0);
             }
 
             return null;
@@ -870,7 +870,7 @@ namespace Audio
 
         public static void ClearPlaylist()
         {
-            Manager<AudioManager>.Instance.musicPlaylist = null;
+            Instance.musicPlaylist = null;
         }
 
         #region Sounds Play
@@ -894,7 +894,7 @@ namespace Audio
         }
         public static AudioObject Play(AudioItem audioItem, float volume, float delay, float startTime)
         {
-            if (Manager<AudioManager>.Instance == null)
+            if (Instance == null)
             {
                 return null;
             }
@@ -1001,7 +1001,7 @@ namespace Audio
         /// <returns>Reference to the played AudioObject component.</returns>
         public static AudioObject Play(AudioItem audioItem, float volume, Vector3 worldPosition, Transform parentObj, float delay, float startTime, bool playWithoutAudioObject)
         {
-            if (audioItem == null || Manager<AudioManager>.Instance.audioDisabled)
+            if (audioItem == null || Instance.audioDisabled)
             {
                 return null;
             }
@@ -1045,7 +1045,7 @@ namespace Audio
                 }
             }
 
-            return Manager<AudioManager>.Instance.PlayAudioItem(audioItem, volume, worldPosition, parentObj, delay, startTime, playWithoutAudioObject, null);
+            return Instance.PlayAudioItem(audioItem, volume, worldPosition, parentObj, delay, startTime, playWithoutAudioObject, null);
         }
 
         #endregion
@@ -1136,7 +1136,7 @@ namespace Audio
                 {
                     // Paused music is skipped while music is disabled; UnpauseMusic above has
                     // already made the same check.
-                    if (!Manager<AudioManager>.Instance.MusicEnabled && CurrentMusic == currentObject)
+                    if (!Instance.MusicEnabled && CurrentMusic == currentObject)
                     {
                         continue;
                     }
@@ -1315,7 +1315,7 @@ namespace Audio
         /// <param name="b">True for enabling, false for disabling.</param>
         public static void EnableMusic(bool b)
         {
-            Manager<AudioManager>.Instance.MusicEnabled = b;
+            Instance.MusicEnabled = b;
         }
         #endregion
 
@@ -1326,21 +1326,21 @@ namespace Audio
         public static AudioListener GetCurrentAudioListener()
         {
             //reset listener if it's object was deleted (happens when assigning scene from level editor) 
-            if (Manager<AudioManager>.Instance.audioListener != null && Manager<AudioManager>.Instance.audioListener.gameObject == null )
+            if (Instance.audioListener != null && Instance.audioListener.gameObject == null )
             {
-                Manager<AudioManager>.Instance.audioListener = null;
+                Instance.audioListener = null;
             }
             // The listener is looked up on the main camera first and then on the manager. The
             // result is cached until its object is gone.
-            if (Manager<AudioManager>.Instance.audioListener == null && Camera.main != null)
+            if (Instance.audioListener == null && Camera.main != null)
             {
-                Manager<AudioManager>.Instance.audioListener = Camera.main.gameObject.GetComponent<AudioListener>();
+                Instance.audioListener = Camera.main.gameObject.GetComponent<AudioListener>();
             }
-            if (Manager<AudioManager>.Instance.audioListener == null && Manager<AudioManager>.Instance.GetComponent<AudioListener>() != null)
+            if (Instance.audioListener == null && Instance.GetComponent<AudioListener>() != null)
             {
-                Manager<AudioManager>.Instance.audioListener = Manager<AudioManager>.Instance.GetComponent<AudioListener>();
+                Instance.audioListener = Instance.GetComponent<AudioListener>();
             }
-            return Manager<AudioManager>.Instance.audioListener;
+            return Instance.audioListener;
         }
 
         /// <summary>
@@ -1348,7 +1348,7 @@ namespace Audio
         /// </summary>
         public static void SetCurrentAudioListener(AudioListener audioListener)
         {
-            Manager<AudioManager>.Instance.audioListener = audioListener;
+            Instance.audioListener = audioListener;
         }
 
         public static AudioObject GetCurrentMusic()
@@ -1364,15 +1364,15 @@ namespace Audio
         /// <returns>the AudioCategory</returns>
         public static AudioCategory GetCategory(string name)
         {
-            if (Manager<AudioManager>.Instance == null)
+            if (Instance == null)
             {
                 return null;
             }
-            for (int i = 0; i < Manager<AudioManager>.Instance.audioCategories.Length; ++i)
+            for (int i = 0; i < Instance.audioCategories.Length; ++i)
             {
-                if (Manager<AudioManager>.Instance.audioCategories[i].name == name)
+                if (Instance.audioCategories[i].name == name)
                 {
-                    return Manager<AudioManager>.Instance.audioCategories[i];
+                    return Instance.audioCategories[i];
                 }
             }
             return null;
@@ -1380,22 +1380,22 @@ namespace Audio
 
         public static void SetGlobalVolume(float volume)
         {
-            Manager<AudioManager>.Instance.Volume = volume;
+            Instance.Volume = volume;
         }
 
         public static float GetGlobalVolume()
         {
-            return Manager<AudioManager>.Instance.Volume;
+            return Instance.Volume;
         }
 
         public static void RemoveCategory(string categoryName)
         {
             int i;
             int indexToRemove = -1;
-            int count = Manager<AudioManager>.Instance.audioCategories != null ? Manager<AudioManager>.Instance.audioCategories.Length : 0;
+            int count = Instance.audioCategories != null ? Instance.audioCategories.Length : 0;
             for (i = 0; i < count; ++i)
             {
-                if (Manager<AudioManager>.Instance.audioCategories[i].name == categoryName)
+                if (Instance.audioCategories[i].name == categoryName)
                 {
                     indexToRemove = i;
                     break;
@@ -1407,16 +1407,16 @@ namespace Audio
             }
             // Removal copies everything except the first category with that name into a new array
             // that is one shorter, and marks the categories for re-analysis.
-            AudioCategory[] removed = new AudioCategory[Manager<AudioManager>.Instance.audioCategories.Length - 1];
+            AudioCategory[] removed = new AudioCategory[Instance.audioCategories.Length - 1];
             for (i = 0; i < indexToRemove; ++i)
             {
-                removed[i] = Manager<AudioManager>.Instance.audioCategories[i];
+                removed[i] = Instance.audioCategories[i];
             }
-            for (i = indexToRemove + 1; i < Manager<AudioManager>.Instance.audioCategories.Length; ++i)
+            for (i = indexToRemove + 1; i < Instance.audioCategories.Length; ++i)
             {
-                removed[i - 1] = Manager<AudioManager>.Instance.audioCategories[i];
+                removed[i - 1] = Instance.audioCategories[i];
             }
-            Manager<AudioManager>.Instance.audioCategories = removed;
+            Instance.audioCategories = removed;
             InvalidateCategories();
         }
 
@@ -1462,8 +1462,8 @@ namespace Audio
 
         public static AudioItem GetAudioItem(string audioID)
         {
-            Manager<AudioManager>.Instance.ValidateCategories();
-            foreach (AudioCategory i in Manager<AudioManager>.Instance.audioCategories)
+            Instance.ValidateCategories();
+            foreach (AudioCategory i in Instance.audioCategories)
             {
                 foreach (AudioItem j in i.AudioItems)
                 {
