@@ -656,7 +656,7 @@ namespace Audio
             
             CurrentMusic = Play(music, volume, worldPosition, parentObj, delay, startTime, false);
 
-            if ((bool)CurrentMusic && hadCurrentMusic && Instance.MusicCrossFadeTime_In > 0)
+            if (CurrentMusic && hadCurrentMusic && Instance.MusicCrossFadeTime_In > 0)
             {
                 CurrentMusic.FadeIn(Instance.MusicCrossFadeTime_In);
             }
@@ -707,7 +707,7 @@ namespace Audio
             _fadeOut = fadeOut.HasValue ? fadeOut.Value : Instance.MusicCrossFadeTime_Out;
             _startTime = startTime.HasValue ? startTime.Value : 0;
             _volume = volume.HasValue ? volume.Value : 1;
-            _worldPosition = worldPosition.HasValue ? (Vector3)worldPosition.Value : listener.transform.position + listener.transform.forward;
+            _worldPosition = worldPosition.HasValue ? worldPosition.Value : listener.transform.position + listener.transform.forward;
             _parentObj = parentObj ? parentObj : listener.transform;
 
             // Stops previous music
@@ -1194,7 +1194,7 @@ namespace Audio
             // activeObjects is refreshed in Update; before the first Update it is empty.
             for (int i = 0; i < activeObjects.Length; i++)
             {
-                if ((bool)activeObjects[i] && activeObjects[i].IsPlaying && activeObjects[i].AudioItem == audioItem)
+                if (activeObjects[i] && activeObjects[i].IsPlaying && activeObjects[i].AudioItem == audioItem)
                 {
                     return true;
                 }
@@ -1212,7 +1212,7 @@ namespace Audio
             int activeCount = 0;
             for (int i = 0; i < activeObjects.Length; ++i)
             {
-                if ((bool)activeObjects[i] && activeObjects[i].IsPlaying && activeObjects[i].AudioItem == audioItem)
+                if (activeObjects[i] && activeObjects[i].IsPlaying && activeObjects[i].AudioItem == audioItem)
                 {
                     ++activeCount;
                 }
@@ -1225,7 +1225,7 @@ namespace Audio
             int j = 0;
             for (int i = 0; i < activeObjects.Length; ++i)
             {
-                if ((bool)activeObjects[i] && activeObjects[i].IsPlaying && activeObjects[i].AudioItem == audioItem)
+                if (activeObjects[i] && activeObjects[i].IsPlaying && activeObjects[i].AudioItem == audioItem)
                 {
                     ret[j++] = activeObjects[i];
                 }
@@ -1243,7 +1243,7 @@ namespace Audio
             int activeCount = 0;
             for (int i = 0; i < activeObjects.Length; ++i)
             {
-                if ((bool)activeObjects[i] && activeObjects[i].Category == category)
+                if (activeObjects[i] && activeObjects[i].Category == category)
                 {
                     ++activeCount;
                 }
@@ -1256,7 +1256,7 @@ namespace Audio
             int j = 0;
             for (int i = 0; i < activeObjects.Length; ++i)
             {
-                if ((bool)activeObjects[i] && activeObjects[i].Category == category)
+                if (activeObjects[i] && activeObjects[i].Category == category)
                 {
                     ret[j++] = activeObjects[i];
                 }
@@ -1277,7 +1277,7 @@ namespace Audio
             int activeCount = 0;
             for (int i = 0; i < activeObjects.Length; ++i)
             {
-                if ((bool)activeObjects[i] && activeObjects[i].IsPlaying)
+                if (activeObjects[i] && activeObjects[i].IsPlaying)
                 {
                     ++activeCount;
                 }
@@ -1290,7 +1290,7 @@ namespace Audio
             int j = 0;
             for (int i = 0; i < activeObjects.Length; ++i)
             {
-                if ((bool)activeObjects[i] && activeObjects[i].IsPlaying)
+                if (activeObjects[i] && activeObjects[i].IsPlaying)
                 {
                     ret[j++] = activeObjects[i];
                 }
@@ -1720,7 +1720,7 @@ namespace Audio
                 // For AllSimultaneously, every sub item plays, and only the last object that
                 // started is returned and tagged with the item's name.
                 AudioObject newObject = PlayAudioSubItem(subItems[i], volume, worldPosition, parentObj, delay, startTime, playWithoutAudioObject, useExistingAudioObj);
-                if ((bool)newObject)
+                if (newObject)
                 {
                     ret = newObject;
                     ret.AudioID = audioItem.name;
@@ -1827,7 +1827,7 @@ namespace Audio
                 // once they stop playing.
                 for (int j = item.AudioItems.Count - 1; j >= 0; --j)
                 {
-                    if (!IsPlaying(item.AudioItems[j]) && !(item.AudioItems[j]).persistent)
+                    if (!IsPlaying(item.AudioItems[j]) && !item.AudioItems[j].persistent)
                     {
                         item.AudioItems.RemoveAt(j);
                     }
