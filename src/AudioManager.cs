@@ -1020,10 +1020,10 @@ namespace Audio
                 AudioObject[] sameAudioItems = GetPlayingAudioObjects(audioItem);
                 if (sameAudioItems.Length >= audioItem.maxInstanceCount)
                 {
-                    // Despite its name, this picks the instance with the smallest
-                    // StartedPlayingAtTime, which is the one that started earliest. Instances
-                    // already fading out are skipped so they are not stopped twice.
-                    AudioObject youngest = null;
+                    // This picks the instance with the smallest StartedPlayingAtTime, which is the
+                    // one that started earliest. Instances already fading out are skipped so they
+                    // are not stopped twice.
+                    AudioObject oldest = null;
                     for (int i = 0; i < sameAudioItems.Length; ++i)
                     {
                         if (sameAudioItems[i].IsFadingOut)
@@ -1031,16 +1031,16 @@ namespace Audio
                             continue;
                         }
 
-                        if (youngest == null || sameAudioItems[i].StartedPlayingAtTime < youngest.StartedPlayingAtTime)
+                        if (oldest == null || sameAudioItems[i].StartedPlayingAtTime < oldest.StartedPlayingAtTime)
                         {
-                            youngest = sameAudioItems[i];
+                            oldest = sameAudioItems[i];
                         }
                     }
                     // If every instance is already fading out, nothing is stopped and the new
                     // instance still plays, so the cap can be briefly exceeded.
-                    if (youngest != null)
+                    if (oldest != null)
                     {
-                        youngest.Stop(0.2f);
+                        oldest.Stop(0.2f);
                     }
                 }
             }
@@ -1516,9 +1516,9 @@ namespace Audio
         }
         public AudioObject PlayPreviousMusicOnPlaylist(float delay)
         {
-            int nextTrack = GetPreviousMusicTrack();
+            int previousTrack = GetPreviousMusicTrack();
 
-            return PlayMusicTrackWithID(nextTrack, delay, false);
+            return PlayMusicTrackWithID(previousTrack, delay, false);
         }
 
         void ResetLastPlayedList()
@@ -2043,14 +2043,14 @@ namespace Audio
         {
             // The draw is weighted by each sub item's probability. Example: probabilities 1, 2 and
             // 1 give a total of 4; a draw of 2.5 passes 1 and then reaches 3 at index 1.
-            float volumeTotal = audioItem.TotalProbability;
+            float probabilityTotal = audioItem.TotalProbability;
             // To prevent a repeat, the last pick's weight is taken out of the total so the draw
             // range matches the remaining candidates.
             if (!allowSameElementTwiceInRow && lastChosen >= 0)
             {
-                volumeTotal -= audioItem.subItems[lastChosen].probability;
+                probabilityTotal -= audioItem.subItems[lastChosen].probability;
             }
-            float rand = UnityEngine.Random.Range(0.0f, volumeTotal);
+            float rand = UnityEngine.Random.Range(0.0f, probabilityTotal);
             int i;
             float current = 0.0f;
             for (i = 0; i < audioItem.subItems.Length; ++i)
