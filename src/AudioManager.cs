@@ -1463,13 +1463,13 @@ namespace Audio
         public static AudioItem GetAudioItem(string audioID)
         {
             Instance.ValidateCategories();
-            foreach (AudioCategory i in Instance.audioCategories)
+            foreach (AudioCategory category in Instance.audioCategories)
             {
-                foreach (AudioItem j in i.AudioItems)
+                foreach (AudioItem item in category.AudioItems)
                 {
-                    if (j.name == audioID)
+                    if (item.name == audioID)
                     {
-                        return j;
+                        return item;
                     }
                 }
             }
@@ -1821,15 +1821,15 @@ namespace Audio
             // remove staled audio items
             for (int i = 0; i < audioCategories.Length; ++i)
             {
-                AudioCategory item = audioCategories[i];
+                AudioCategory category = audioCategories[i];
                 // The list is walked backwards so that RemoveAt does not shift items that have not
                 // been checked yet. Items added at runtime that are not persistent are dropped
                 // once they stop playing.
-                for (int j = item.AudioItems.Count - 1; j >= 0; --j)
+                for (int j = category.AudioItems.Count - 1; j >= 0; --j)
                 {
-                    if (!IsPlaying(item.AudioItems[j]) && !item.AudioItems[j].persistent)
+                    if (!IsPlaying(category.AudioItems[j]) && !category.AudioItems[j].persistent)
                     {
-                        item.AudioItems.RemoveAt(j);
+                        category.AudioItems.RemoveAt(j);
                     }
                 }
             }
@@ -1966,14 +1966,14 @@ namespace Audio
             }
             int ret = 0;
 
-            int lastChosenL;
+            int lastChosen;
             // ReferenceEquals is used instead of the == operator because Unity's overloaded ==
             // reports a destroyed object as null; the per-object index is still wanted while the
             // object exists in managed memory.
             if (!ReferenceEquals(useExistingAudioObj, null)) //REMARK:  on purpose, object might not yet be destroyed or gameObject might not exist
-                lastChosenL = useExistingAudioObj.lastChosenSubItemIndex;
+                lastChosen = useExistingAudioObj.lastChosenSubItemIndex;
             else
-                lastChosenL = audioItem.lastChosen;
+                lastChosen = audioItem.lastChosen;
 
             // With a single sub item, ret stays 0 whatever the pick mode, including Disabled.
             if (arrayLength > 1)
@@ -1985,25 +1985,25 @@ namespace Audio
                     case AudioPickSubItemMode.Sequence:
                         // Sequence wraps around. Example: 3 sub items and lastChosen 2 gives (2 +
                         // 1) % 3 = 0. A first call with lastChosen -1 gives 0.
-                        ret = (lastChosenL + 1) % arrayLength;
+                        ret = (lastChosen + 1) % arrayLength;
                         break;
                     case AudioPickSubItemMode.SequenceWithRandomStart:
                         // A lastChosen of -1 marks that nothing has been chosen yet, so only the
                         // first pick is random and later picks step in order.
-                        if (lastChosenL == -1)
+                        if (lastChosen == -1)
                         {
                             ret = UnityEngine.Random.Range(0, arrayLength);
                         }
                         else
                         {
-                            ret = (lastChosenL + 1) % arrayLength;
+                            ret = (lastChosen + 1) % arrayLength;
                         }
                         break;
                     case AudioPickSubItemMode.Random:
-                        ret = ChooseRandomSubitem(audioItem, true, lastChosenL);
+                        ret = ChooseRandomSubitem(audioItem, true, lastChosen);
                         break;
                     case AudioPickSubItemMode.RandomNotSameTwice:
-                        ret = ChooseRandomSubitem(audioItem, false, lastChosenL);
+                        ret = ChooseRandomSubitem(audioItem, false, lastChosen);
                         break;
                     // All sub items are returned together, and the early return means lastChosen
                     // is not updated in this mode.
@@ -2032,9 +2032,9 @@ namespace Audio
             else
                 audioItem.lastChosen = ret;
 
-            var subL = new AudioSubItem[1];
-            subL[0] = audioItem.subItems[ret];
-            return subL;
+            var chosen = new AudioSubItem[1];
+            chosen[0] = audioItem.subItems[ret];
+            return chosen;
         }
 
 
